@@ -1,6 +1,5 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
-using JalvoZo.Base.MessagingUnit;
 using JalvoZo.ViewModel;
 
 

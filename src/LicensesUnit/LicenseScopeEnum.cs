@@ -1,0 +1,10 @@
+namespace JalvoZo.Base.LicensesUnit;
+
+/// <summary>
+/// 开放的权限
+/// </summary>
+public enum LicenseScopeEnum
+{
+    Trial,
+    Full
+}
