@@ -39,9 +39,8 @@ public static class MenuUnitServiceCollectionExtensions
         var jsonFile = Path.Combine(AppContext.BaseDirectory, subDir, menuJson);
         // A missing file or malformed JSON throws here, at registration time.
         var menuItems = JsonSerializer.Deserialize<List<MenuItemModel>>(File.ReadAllBytes(jsonFile));
-        // The file is read once. Each scope gets a new context with its own list over the same
-        // item objects.
-        services.AddScoped(typeof(MenuConfigurationContext), s => new MenuConfigurationContext(menuItems));
+        // The file is read once into one context, which the plugin loader and the app share.
+        services.AddSingleton(new MenuConfigurationContext(menuItems));
         return services;
     }
 }
