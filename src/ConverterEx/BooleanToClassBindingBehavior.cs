@@ -96,9 +96,9 @@ public class BooleanToClassBindingBehavior : Behavior<Control>
         if (AssociatedObject is null) return;
 
         // Both are removed first so only one of the two classes is ever present; a matching class
-        // added elsewhere is removed too.
-        AssociatedObject.Classes.Remove(ClassTrue);
-        AssociatedObject.Classes.Remove(ClassFalse);
+        // added elsewhere is removed too. An unset name is skipped, as Classes.Remove takes no null.
+        if (ClassTrue is not null) AssociatedObject.Classes.Remove(ClassTrue);
+        if (ClassFalse is not null) AssociatedObject.Classes.Remove(ClassFalse);
 
         if (Value)
         {

@@ -89,6 +89,15 @@ public class HelperTests
         Assert.Equal(["on"], border.Classes);
         behavior.Value = false;
         Assert.Equal(["off"], border.Classes);
+
+        // ClassFalse left unset: attaching must not throw and Value is still observed.
+        var onlyTrue = new Border();
+        var onlyTrueBehavior = new BooleanToClassBindingBehavior { ClassTrue = "on" };
+        onlyTrueBehavior.Attach(onlyTrue);
+        onlyTrueBehavior.Value = true;
+        Assert.Equal(["on"], onlyTrue.Classes);
+        onlyTrueBehavior.Value = false;
+        Assert.Empty(onlyTrue.Classes);
     }
 
     [AvaloniaFact]
