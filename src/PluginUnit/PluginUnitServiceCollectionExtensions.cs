@@ -15,8 +15,8 @@ public static class PluginUnitServiceCollectionExtensions
   public static IServiceCollection AddPluginsUnit(this IServiceCollection services)
   {
     // This temporary provider only resolves the options and the menu context, so both must be
-    // registered before this call.
-    var provider = services.BuildServiceProvider();
+    // registered before this call; it is disposed when this method returns.
+    using var provider = services.BuildServiceProvider();
     var settings = provider.GetService<IOptions<OptionsSetting>>();
     var menuContext = provider.GetService<MenuConfigurationContext>();
     ////要先設定好： OptionsSetting and menuContext。利用PluginBase的建構子注入
