@@ -20,7 +20,7 @@ public static class DelayAndRetries
         {
             // WhenAny never rethrows, so a cancelled token just ends the wait early without an
             // exception.
-            await Task.WhenAny(delayTask, Task.Delay(-1, token));
+            await Task.WhenAny(delayTask, Task.Delay(Timeout.Infinite, token));
         }
         catch (OperationCanceledException)
         {

@@ -21,7 +21,7 @@ public class DelayedTaskService
         var delayTask = Task.Delay(msec);
         try
         {
-            await Task.WhenAny(delayTask, Task.Delay(-1, token));
+            await Task.WhenAny(delayTask, Task.Delay(Timeout.Infinite, token));
         }
         catch (OperationCanceledException)
         {
