@@ -34,8 +34,7 @@ public static class AppEx
     {
         // appsettings.json is optional, so startup still succeeds without it; environment
         // variables are added later and override keys with the same name.
-        var builder = new ConfigurationBuilder();
-        var curConfiguration = builder.AddJsonFile(AppSettingName, optional: true, reloadOnChange: true)
+        var curConfiguration = new ConfigurationBuilder().AddJsonFile(AppSettingName, optional: true, reloadOnChange: true)
             .AddEnvironmentVariables().Build();
         var services = new ServiceCollection();
         // Caller services are registered first, so the IConfiguration and AppSettings added below

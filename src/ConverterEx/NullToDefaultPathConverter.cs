@@ -16,10 +16,7 @@ public class NullToDefaultPathConverter : IValueConverter
         if (value is string i && !string.IsNullOrEmpty(i))
             return i;
         if (value is StreamGeometry path)
-        {
-            if (path is not null)
-                return path;
-        }
+            return path;
 
         // A converter parameter, when given, takes priority over the built-in default shape.
         return parameter ?? StreamGeometry.Parse(defaultIcon);

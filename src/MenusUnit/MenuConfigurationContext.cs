@@ -20,7 +20,7 @@ public class MenuConfigurationContext
     public MenuConfigurationContext(IEnumerable<MenuItemModel>? menuItems = null)
     {
         // A null or empty input gives an empty list, so Menus is never null after construction.
-        Menus = menuItems != null && menuItems.Any() ? menuItems.Cast<MenuItemModel>().ToList() : new List<MenuItemModel>();
+        Menus = menuItems != null && menuItems.Any() ? menuItems.ToList() : new List<MenuItemModel>();
     }
 
     /// <summary>

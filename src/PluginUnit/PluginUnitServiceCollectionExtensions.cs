@@ -48,7 +48,7 @@ public static class PluginUnitServiceCollectionExtensions
         plugin.RegisterServices(services);
         plugin.ConfigureMenu(menuContext);
       }
-    };
+    }
 
     /// 此方式會讀入指定目錄下所有的Assembly的Menu/Service
     var pluginDlls = Directory.GetFiles(pluginPath, @"*.dll", SearchOption.AllDirectories);
