@@ -13,8 +13,8 @@ public class NullToDefaultPathConverter : IValueConverter
         object? parameter, CultureInfo? culture)
     {
         // Non-empty strings pass through as path data; empty strings get the fallback.
-        if (value is string i && !string.IsNullOrEmpty(i))
-            return i;
+        if (value is string pathData && !string.IsNullOrEmpty(pathData))
+            return pathData;
         if (value is StreamGeometry path)
             return path;
 

@@ -5,7 +5,7 @@ namespace JalvoZo.Base.NavigationUnit;
 
 public class DefaultViewNavigator : IViewNavigator
 {
-  private readonly ILocalizer? _l;
+  private readonly ILocalizer? _localizer;
   private readonly IEnumerable<INavigationCommand> _commands;
   /// <summary>
   /// IViewNavigator is registered as scoped, so each scope keeps its own current page.
@@ -13,7 +13,7 @@ public class DefaultViewNavigator : IViewNavigator
   public PageViewModelBase? CurrentPage { get; private set; }
   public DefaultViewNavigator(ILocalizer localizer, IEnumerable<INavigationCommand> commands)
   {
-    _l = localizer;
+    _localizer = localizer;
     _commands = commands;
   }
 
